@@ -15,7 +15,7 @@ namespace Fensalix.BoardGame.Animals.View
         UniTask PlayAnimation(string trigger, string stateName = null, CancellationToken cancellationToken = default(CancellationToken));
         UniTask PlayAnimation(ILocatorBinder cardLocatorBinder, string trigger, string stateName = null, CancellationToken cancellationToken = default(CancellationToken));
         UniTask PlayAnimation(ILocatorBinder cardLocatorBinder, UnityEngine.Vector2 blendParam, string trigger, string stateName = null, CancellationToken cancellationToken = default(CancellationToken));
-        UniTask PlayAnimation(IEnumerable<(int, ILocatorBinder)> cardLocatorBinderEnumerable, string trigger, string stateName = null, CancellationToken cancellationToken = default(CancellationToken));
+        UniTask PlayAnimation(IEnumerable<(int index, ILocatorBinder locatorBinder)> cardLocatorBinderEnumerable, string trigger, string stateName = null, CancellationToken cancellationToken = default(CancellationToken));
     }
 
     public interface ICardAnimatorCollection
