@@ -55,7 +55,7 @@ namespace Example
             Console.WriteLine($"PlayHandToStockAnimation: {Places(cards)}");
 
             var score = view.SituationScoreView;
-            score.SetScore(Score(3, 1), Score(1, 2));
+            score.SetScore(Score(3, 3), Score(1, 2));
             Console.WriteLine($"SetScore: chips {Chips(scene)}");
             score.SelfPreviewableScoreView.SetPreviewScore(5);
             Console.WriteLine($"SetPreviewScore(5): chips {Chips(scene)}");

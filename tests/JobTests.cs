@@ -100,14 +100,14 @@ namespace Tests
             var board = new Board();
             var score = board.View.SituationScoreView;
 
-            score.SetScore(Score(3, 1), Score(1, 2));
-            Assert.Equal(new[] { "Fix", "Progress", "Progress", "Fix", "Fix" }, board.Chips());
+            score.SetScore(Score(3, 3), Score(1, 2));
+            Assert.Equal(new[] { "Fix", "Progress", "Progress", "Fix", "Fix", "Progress" }, board.Chips());
 
             score.SelfPreviewableScoreView.SetPreviewScore(5);
-            Assert.Equal(new[] { "Fix", "Progress", "Progress", "Fix", "Fix", "Temporary", "Temporary" }, board.Chips());
+            Assert.Equal(new[] { "Fix", "Progress", "Progress", "Fix", "Fix", "Progress", "Temporary", "Temporary" }, board.Chips());
 
             score.SelfPreviewableScoreView.ResetPreview();
-            Assert.Equal(new[] { "Fix", "Progress", "Progress", "Fix", "Fix", "Disable", "Disable" }, board.Chips());
+            Assert.Equal(new[] { "Fix", "Progress", "Progress", "Fix", "Fix", "Progress", "Disable", "Disable" }, board.Chips());
         }
 
         private static ISituationScore Score(int self, int opponent) => new SituationScore(new[] { new PlayerScore(self), new PlayerScore(opponent) });
@@ -128,6 +128,11 @@ namespace Tests
             Assert.Equal("Skill1", scene.SelectingLeaderSkillSink.ReceivedArgs["Name"]);
             Assert.True(scene.LeaderSkillSinks[1].gameObject.activeSelf);
             Assert.Equal("Skill2", scene.LeaderSkillSinks[1].ReceivedArgs["Name"]);
+
+            board.View.LeaderSkillsView.SetSelectableLeaderSkills(scene.LeaderSkills.Append(new LeaderSkillMaster()).ToList());
+            board.View.LeaderSkillsView.SetLeaderSkillFocusingIndex(3);
+            Assert.Equal(new[] { 0, 0, 0 }, outlines);
+            Assert.True(scene.SelectingLeaderSkillSink.gameObject.activeSelf);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace Fensalix.BoardGame.Animals.View
 
             if (m_SelectableLeaderSkills != null)
             {
-                m_SelectableLeaderSkillViews = new ILeaderSkillView[selectableLeaderSkills.Count];
+                m_SelectableLeaderSkillViews = new ILeaderSkillView[Math.Min(selectableLeaderSkills.Count, m_SelectableLeaderSkillViewLocators.Length)];
                 for (int i = 0; i < selectableLeaderSkills.Count; i++)
                 {
                     if (i >= m_SelectableLeaderSkillViewLocators.Length) break;

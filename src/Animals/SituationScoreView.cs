@@ -37,7 +37,7 @@ namespace Fensalix.BoardGame.Animals.View
         public void SetScore(ISituationScore progressingScore, ISituationScore stockedScore)
         {
             m_SelfScoreView.SetScore(stockedScore.PlayerScoreList[0].Point, progressingScore.PlayerScoreList[0].Point);
-            m_OpponentScoreView.SetScore(stockedScore.PlayerScoreList[1].Point, stockedScore.PlayerScoreList[1].Point);
+            m_OpponentScoreView.SetScore(stockedScore.PlayerScoreList[1].Point, progressingScore.PlayerScoreList[1].Point);
         }
     }
 }
