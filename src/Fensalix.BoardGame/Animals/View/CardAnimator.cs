@@ -24,7 +24,7 @@ namespace Fensalix.BoardGame.Animals.View
                 .Add(m_Animator)
                 .AddTo(this);
 
-            ((IReadOnlyPausable)this).Subscribe(m_Pausables);
+            this.Subscribe(m_Pausables);
         }
 
         private void Start()
