@@ -74,7 +74,7 @@ namespace Fensalix.BoardGame.Animals.View
             return PlayAnimation(cardLocatorBinder, trigger, stateName, cancellationToken);
         }
 
-        public async UniTask PlayAnimation(IEnumerable<(int, ILocatorBinder)> cardLocatorBinderEnumerable, string trigger, string stateName = null, System.Threading.CancellationToken cancellationToken = default)
+        public async UniTask PlayAnimation(IEnumerable<(int index, ILocatorBinder locatorBinder)> cardLocatorBinderEnumerable, string trigger, string stateName = null, System.Threading.CancellationToken cancellationToken = default)
         {
             var cts = System.Threading.CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, CancellationTokenOnDestroy);
             m_StateMachineTrigger.OnStateEnterAsObservable()
@@ -84,9 +84,9 @@ namespace Fensalix.BoardGame.Animals.View
                 {
                     foreach (var pair in cardLocatorBinderEnumerable)
                     {
-                        if (pair.Item1 < 0 || pair.Item1 >= m_AnchorLocators.Length) continue;
+                        if (pair.index < 0 || pair.index >= m_AnchorLocators.Length) continue;
 
-                        pair.Item2.Bind(m_AnchorLocators[pair.Item1]);
+                        pair.locatorBinder.Bind(m_AnchorLocators[pair.index]);
                     }
                 })
                 .AddTo(this);
@@ -96,7 +96,7 @@ namespace Fensalix.BoardGame.Animals.View
 
             foreach (var pair in cardLocatorBinderEnumerable)
             {
-                pair.Item2.UnBind();
+                pair.locatorBinder.UnBind();
             }
         }
 

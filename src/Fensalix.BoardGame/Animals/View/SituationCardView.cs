@@ -68,7 +68,7 @@ namespace Fensalix.BoardGame.Animals.View
 
         public async UniTask PlayHandToStockAnimation(
             int playerIndex,
-            ILookup<int, (int, ILocatorBinder)> cardLines,
+            ILookup<int, (int index, ILocatorBinder binder)> cardLines,
             CancellationToken cancellationToken = default)
         {
             var cts = CancellationTokenSource.CreateLinkedTokenSource(CancellationTokenOnDestroy, cancellationToken);
@@ -91,9 +91,9 @@ namespace Fensalix.BoardGame.Animals.View
 
                 foreach (var item in pair)
                 {
-                    item.Item2.UnBind();
-                    locator.SetPosition(pair.Key, item.Item1);
-                    item.Item2.Match(locator);
+                    item.binder.UnBind();
+                    locator.SetPosition(pair.Key, item.index);
+                    item.binder.Match(locator);
                 }
             }
         }
