@@ -12,7 +12,7 @@ using static Tests.Board;
 namespace Tests
 {
     /// <summary>
-    /// The rules and branches that the jobs rest on.
+    /// The rules and branches that the board view rests on.
     /// </summary>
     public class RuleTests
     {

@@ -12,9 +12,9 @@ using static Tests.Board;
 namespace Tests
 {
     /// <summary>
-    /// One test for each job of the board view.
+    /// One test for each thing the board view does, through the example's scene.
     /// </summary>
-    public class JobTests
+    public class BoardViewTests
     {
         [Theory]
         [InlineData(ClerkPosition.Self, -0.965f)]
@@ -84,8 +84,8 @@ namespace Tests
         {
             var board = new Board();
             var cards = board.Cards(3);
-            var lines = new[] { (0, (0, cards[0])), (1, (0, cards[1])), (0, (1, cards[2])) }
-                .ToLookup(item => item.Item1, item => (item.Item2.Item1, item.Item2.Item2.LocatorBinder));
+            var lines = new[] { (line: 0, index: 0, card: cards[0]), (line: 1, index: 0, card: cards[1]), (line: 0, index: 1, card: cards[2]) }
+                .ToLookup(item => item.line, item => (item.index, item.card.LocatorBinder));
 
             await board.CardView.PlayHandToStockAnimation(0, lines);
 
