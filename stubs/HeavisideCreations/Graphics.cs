@@ -204,9 +204,21 @@ namespace HeavisideCreations.Graphics.Camera
             return Change(duration, t => m_Camera.transform.rotation = Quaternion.Lerp(from, rotation, t));
         }
 
+        private UniTask m_LastChange;
+
+        /// <summary>
+        /// Each change ends no earlier than those begun before it, as changes begun in one frame end in one frame.
+        /// </summary>
         private UniTask Change(float duration, Action<float> apply)
         {
-            return TimerFactory.Run(duration, () => 1f, destroyCancellationToken, apply);
+            m_LastChange = After(m_LastChange, TimerFactory.Run(duration, () => 1f, destroyCancellationToken, apply));
+            return m_LastChange;
+        }
+
+        private static async UniTask After(UniTask before, UniTask change)
+        {
+            await change;
+            await before;
         }
     }
 }
